@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Xamarin.Forms;
+using Solretor.Pages.Lessons;
+using System.Threading.Tasks;
+
+namespace RendaTia
+{
+	public partial class DisplayLessonList : ContentPage
+	{
+		protected async void OnLessonTapped(LessonsContent _Content)
+		{
+			try
+			{
+				CommonLib.CurrentLessonId = _Content.lesson_id;
+				CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Lesson List", "Select Lesson", _Content.lesson_id);
+				DIsplayDownloadLoader(true);
+				// The lesson is looked up by id in the list loaded for the current level.
+				var lesson = CommonLib.lessonsList.lessons.Where(f => f.id == _Content.lesson_id).FirstOrDefault();
+				await System.Threading.Tasks.Task.Run(() => downloadFiles(lesson));
+				DIsplayDownloadLoader(false);
+       			Navigation.PushAsync(new EventListCarouselPage(Convert.ToInt32(_Content.lesson_id)),true);
+			}
+			catch (Exception) { }
+		}
+		private int level_id;
+
+		public DisplayLessonList(int _level_id)
+		{
+			try
+			{
+				InitializeComponent();
+				NavigationPage.SetBackButtonTitle(this, "13");
+				// Only levels 14, 15 and 16 get a title; any other level keeps the default.
+				if (_level_id == 14)
+				{
+					Title = "الابتدائيّ";
+				}
+				else if (_level_id == 15)
+				{
+					Title = "المتوسّط";
+				}
+				else if (_level_id == 16)
+				{
+					Title = "فوق المتوسّط";
+				}
+				
+				level_id = _level_id;
+				loadData();
+			}
+			catch (Exception) { }
+		}
+
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			try
+			{
+				CommonLib.GA_Tracker.SetScreenOnGoogleAnalytics("Lesson List");
+
+				if (CommonLib.IsAddDismissed)
+				{
+					CommonLib.IsAddDismissed = false;
+				}
+			}
+			catch (Exception) { }
+
+		}
+
+
+
+
+
+
+		public async void loadData()
+		{
+			HideTableView(true);
+			DIsplayLoader(true);
+
+			SyncData data = new SyncData();
+
+			bool IsAppSyncComplete = true;
+			bool IsNetworkAvailable = true;
+
+			IsAppSyncComplete = DependencyService.Get<IExtensionMethods>().IsAppSyncComplete();
+			IsNetworkAvailable = DependencyService.Get<IExtensionMethods>().IsNetworkAvailable();
+
+			// GetLessons is async void, so this await does not wait for a web fetch to finish
+			// before sync and binding run.
+			await System.Threading.Tasks.Task.Run(() => GetLessons(IsNetworkAvailable, IsAppSyncComplete));
+
+			data.StartSync(level_id);
+
+			BindLesson();
+			HideTableView(false);
+			DIsplayLoader(false);
+		}
+
+
+		public void HideTableView(bool IsDiaplay)
+		{
+			imgBackground.IsVisible = IsDiaplay;
+			cParallax.IsVisible = !IsDiaplay;
+		}
+
+		public void DIsplayLoader(bool IsDiaplay)
+		{
+			loader.IsVisible = IsDiaplay;
+		}
+
+
+		public void DIsplayDownloadLoader(bool IsDiaplay)
+		{
+			loaderDownload.IsVisible = IsDiaplay;
+		}
+
+
+
+
+		public async void GetLessons(bool IsNetworkAvailable, bool IsAppSyncComplete)
+		{
+			try
+			{
+
+				// The web service is used only when the network is up and sync has not completed;
+				// otherwise lessons come from the local database.
+				if (IsNetworkAvailable && !IsAppSyncComplete)
+				{
+					LessonsApi _Api = new LessonsApi();
+					LessonsList _lessonsList = await _Api.GetLessons(level_id);
+					CommonLib.lessonsList = _lessonsList;
+				}
+				else
+				{
+					LessonsList _lessonsList = new LessonsList();
+					Lessons_Data _lessonsData = new Lessons_Data();
+					Content_Data _ContentData = new Content_Data();
+
+					try
+					{
+						List<Lesson_Table> lesson_tables = _lessonsData.GetLessonsFromLevelId(level_id.ToString());
+						_lessonsList.lessons = lesson_tables.GetLessonList();
+						foreach (var item in _lessonsList.lessons)
+						{
+							List<Content_Table> lesson_content = _ContentData.GetLessonsFromlessonId(item.id);
+							item.contents = lesson_content.GetContenList();
+						}
+						CommonLib.lessonsList = _lessonsList;
+					}
+					catch (Exception)
+					{
+
+					}
+					finally
+					{
+						// Both data objects are disposed even when the database read fails.
+						_lessonsData.Dispose();
+						_lessonsData = null;
+						_ContentData.Dispose();
+						_ContentData = null;
+					}
+				}
+			}
+			catch (Exception) { }
+
+		}
+
+
+		public void BindLesson()
+		{
+			try
+			{
+				List<LessonBinding> lessonBindingList = new List<LessonBinding>();
+				TableRoot lessonTable = new TableRoot();
+
+				LessonBinding lessonBinding = new LessonBinding();
+
+
+
+
+				// An empty headline key means no group is open yet; the first lesson always starts
+				// a new group.
+				string currentHeadline = string.Empty;
+				foreach (var item in CommonLib.lessonsList.lessons)
+				{
+					if (currentHeadline == string.Empty)
+					{
+
+						lessonBinding = new LessonBinding();
+						lessonBinding.Title = item.headline.Trim();
+
+						// Lessons are grouped by the part of lessonname before the first '.', so
+						// "3.1" and "3.2" share a group, while the title comes from the headline
+						// of the first lesson in that group. Grouping only merges adjacent
+						// lessons, so the list order decides the groups.
+						currentHeadline = item.lessonname.Split('.')[0];
+					}
+					else if (currentHeadline != item.lessonname.Split('.')[0])
+					{
+						lessonBindingList.Add(lessonBinding);
+
+						lessonBinding = new LessonBinding();
+						lessonBinding.Title = item.headline.Trim();
+
+						currentHeadline = item.lessonname.Split('.')[0];
+					}
+					// Only the first content of each lesson is shown; a lesson with no contents
+					// throws and the whole binding is abandoned.
+					lessonBinding.ContentList.Add(item.contents[0]);
+
+				
+				}
+				// The last open group is added here because the loop only adds a group when the
+				// next one begins.
+				if (currentHeadline != string.Empty)
+				{
+					lessonBindingList.Add(lessonBinding);
+				}
+				cParallax.ItemsSource = lessonBindingList;
+
+			}
+			catch (Exception)
+			{
+
+			}
+		}
+
+
+		public async Task downloadFiles(Lessons lesson)
+		{
+			try
+			{
+				IExtensionMethods DownloadManager = DependencyService.Get<IExtensionMethods>();
+
+				foreach (LessonsContent content in lesson.contents)
+				{
+
+				
+				}
+			}
+			catch (Exception)
+			{
+
+			}
+
+		}
+
+
+	}
+}
