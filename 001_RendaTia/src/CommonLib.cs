@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xamarin.Forms;
 
 namespace RendaTia
@@ -30,5 +31,6 @@ namespace RendaTia
          public static string CurrentLessonId;
 
         public static LessonViewCell lessonCell;
+        public static List<int> lessonIDList = new List<int>();
     }
 }

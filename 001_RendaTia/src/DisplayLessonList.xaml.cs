@@ -140,11 +140,11 @@ namespace RendaTia
 
 					try
 					{
-						List<Lesson_Table> lesson_tables = _lessonsData.GetLessonsFromLevelId(level_id.ToString());
+						List<Lessons_db> lesson_tables = _lessonsData.GetLessonsFromLevelId(level_id.ToString());
 						_lessonsList.lessons = lesson_tables.GetLessonList();
 						foreach (var item in _lessonsList.lessons)
 						{
-							List<Content_Table> lesson_content = _ContentData.GetLessonsFromlessonId(item.id);
+							List<Content_db> lesson_content = _ContentData.GetLessonsFromlessonId(item.id);
 							item.contents = lesson_content.GetContenList();
 						}
 						CommonLib.lessonsList = _lessonsList;

@@ -36,6 +36,20 @@ namespace RendaTia
             
         }
 
-         
+        public async Task<LessonsList> GetLessonsById(int lesson_id)
+        {
+            try
+            {
+                Dictionary<string, string> parameters = new Dictionary<string, string>();
+                parameters.Add("lesson_id", Convert.ToString(lesson_id));
+
+                var result = await CallApi.CallApiPost(CommonLib.LessonsUrl, parameters);
+                return JsonConvert.DeserializeObject<LessonsList>(result);
+            }
+            catch (Exception ex)
+            {
+                return new LessonsList();
+            }
+        }
     }
 }

@@ -1,0 +1,10 @@
+using System;
+
+namespace RendaTia
+{
+	public interface IAdmobInterstitial
+	{
+		void Show(string adUnit);
+		event Action Dismissed;
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace RendaTia
+{
+	public interface ICTimer
+	{
+		void start(double intervalInMs);
+		void stop();
+		event Action timerTick;
+	}
+}

@@ -1,0 +1,8 @@
+namespace RendaTia
+{
+	public interface IRecordSound
+	{
+		void Start(string path);
+		void Stop();
+	}
+}

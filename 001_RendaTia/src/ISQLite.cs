@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace RendaTia
+{
+	public interface ISQLite
+	{
+		SQLiteConnection GetConnection();
+	}
+}
