@@ -4,6 +4,9 @@ using Xamarin.Forms.Platform.Android;
 using Android.App;
 using Android.Graphics.Drawables;
 using Android.Graphics;
+using RendaTia.Droid;
+
+[assembly: ExportRenderer(typeof(RendaTia.DisplayLessonList), typeof(DisplayLessonListRenderer))]
 
 namespace RendaTia.Droid
 {

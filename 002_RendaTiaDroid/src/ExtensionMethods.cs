@@ -10,9 +10,11 @@ using RendaTia;
 using Color = Xamarin.Forms.Color;
 using Environment = System.Environment;
 using Android.Preferences;
-using Java.Net;
 using System.Text;
 using System.Threading.Tasks;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
 
 [assembly: Xamarin.Forms.Dependency(typeof(ExtensionMethods))]
 namespace RendaTia.Droid
@@ -179,6 +181,41 @@ namespace RendaTia.Droid
             var prefEditor = prefs.Edit();
             prefEditor.PutBoolean("IsAppSyncComplete", IsAppSynccomplete);
             prefEditor.Apply();
+        }
+
+
+        /// <summary>
+        /// The synced lesson list is kept as JSON beside the other flags.
+        /// </summary>
+        public void SaveLessonsToSetting(LessonsList lessonsList)
+        {
+            var prefs = PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context);
+            var prefEditor = prefs.Edit();
+            prefEditor.PutString("LessonsList", JsonConvert.SerializeObject(lessonsList));
+            prefEditor.Apply();
+        }
+
+        public string GetLessonsFromSetting()
+        {
+            var prefs = PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context);
+            return prefs.GetString("LessonsList", string.Empty);
+        }
+
+        /// <summary>
+        /// Orders the list so that each theme's lessons (the lessonname part before '.') stand
+        /// together in theme order, keeping their order within a theme.
+        /// </summary>
+        public void AddPlaceOfThemeInLessonsList(List<Lessons> lessons)
+        {
+            try
+            {
+                var ordered = lessons.OrderBy(l => Convert.ToInt32(l.lessonname.Split('.')[0])).ToList();
+                lessons.Clear();
+                lessons.AddRange(ordered);
+            }
+            catch (Exception ex)
+            {
+            }
         }
 
     }
