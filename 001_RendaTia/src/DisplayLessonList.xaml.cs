@@ -32,6 +32,7 @@ namespace RendaTia
 			try
 			{
 				InitializeComponent();
+				BindTemplate();
 				NavigationPage.SetBackButtonTitle(this, "13");
 				// Only levels 14, 15 and 16 get a title; any other level keeps the default.
 				if (_level_id == 14)
@@ -131,6 +132,7 @@ namespace RendaTia
 					LessonsApi _Api = new LessonsApi();
 					LessonsList _lessonsList = await _Api.GetLessons(level_id);
 					CommonLib.lessonsList = _lessonsList;
+					CommonLib.lessonIDList = _lessonsList.lessons.Select(l => Convert.ToInt32(l.id)).ToList();
 				}
 				else
 				{
@@ -167,6 +169,42 @@ namespace RendaTia
 
 		}
 
+
+		/// <summary>
+		/// Each row shows a theme's headline and one tile per lesson; a tapped tile opens its lesson.
+		/// </summary>
+		void BindTemplate()
+		{
+			cParallax.ItemTemplate = new DataTemplate(() =>
+			{
+				var row = new StackLayout();
+				var cell = new ViewCell { View = row };
+				cell.BindingContextChanged += (sender, e) =>
+				{
+					row.Children.Clear();
+					var lessonBinding = cell.BindingContext as LessonBinding;
+					if (lessonBinding == null)
+					{
+						return;
+					}
+					var tiles = new StackLayout { Orientation = StackOrientation.Horizontal };
+					foreach (var content in lessonBinding.ContentList)
+					{
+						var lesson = CommonLib.lessonsList.lessons.Where(f => f.id == content.lesson_id).FirstOrDefault();
+						var tile = new LessonViewCell(content, lesson.lessontitle);
+						tile.OnTapped += (tapped, tappedContent) =>
+						{
+							CommonLib.lessonCell = (LessonViewCell)tapped;
+							OnLessonTapped(tappedContent);
+						};
+						tiles.Children.Add(tile);
+					}
+					row.Children.Add(new Label { Text = lessonBinding.Title });
+					row.Children.Add(new ScrollView { Orientation = ScrollOrientation.Horizontal, Content = tiles });
+				};
+				return cell;
+			});
+		}
 
 		public void BindLesson()
 		{

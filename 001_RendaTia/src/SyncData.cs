@@ -79,6 +79,7 @@ namespace RendaTia
                             if (lessonsList.lessons.SingleOrDefault(l => l.id == _l.id) == null)
                             {
                                 lessonsList.lessons.Add(_l);
+                                _lessons.SaveLesson(_l.GetLessonDb());
                                 foreach (LessonsContent content in _l.contents)
                                 {
                                     #region Save lesson 

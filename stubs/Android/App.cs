@@ -66,6 +66,8 @@ namespace Android.App
 		/// </summary>
 		internal static void Launch(Intent intent)
 		{
+			// The app's data folder (Personal) is always there on a device.
+			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 			var activity = (Activity)Activator.CreateInstance(intent.Component);
 			activity.Intent = intent;
 			activity.OnCreate(null);
