@@ -274,8 +274,8 @@ namespace RendaTia
 
 				foreach (LessonsContent content in lesson.contents)
 				{
-
-				
+					await DownloadManager.DownloadFile(content.ImageName(), content.ImageUrl(), FileTypes.Image.ToString(), content.lesson_id);
+					await DownloadManager.DownloadFile(content.SoundName(), content.SoundUrl(), FileTypes.Sound.ToString(), content.lesson_id);
 				}
 			}
 			catch (Exception)

@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
+using Android.Gms.Analytics;
 using Android.Net;
 using Android.Support.V4.App;
 using RendaTia.Droid;
@@ -65,6 +66,14 @@ namespace RendaTia.Tests
 					return false;
 				}
 			});
+		}
+
+		/// <summary>
+		/// The hits that GAService's tracker has sent since the app last started.
+		/// </summary>
+		public static System.Collections.Generic.List<System.Collections.Generic.IDictionary<string, string>> Hits
+		{
+			get { return GoogleAnalytics.GetInstance(null).Trackers.Last(t => t.TrackingId == CommonLib.GoogleAnalitycsKey).Hits; }
 		}
 
 		public static Page Shown

@@ -1,6 +1,5 @@
 using System.Linq;
 using Android.App;
-using Android.Gms.Analytics;
 using Android.Support.V4.App;
 using RendaTia.Droid;
 using Xamarin.Forms;
@@ -41,7 +40,7 @@ namespace RendaTia.Tests
 		{
 			Device.Start();
 
-			var hits = GoogleAnalytics.GetInstance(null).Trackers.Last(t => t.TrackingId == CommonLib.GoogleAnalitycsKey).Hits;
+			var hits = Device.Hits;
 			Assert.Contains(hits, h => h["type"] == "event" && h["category"] == "App event" && h["action"] == "launch event");
 			Assert.Contains(hits, h => h["type"] == "screenview" && h["screen"] == "Home Screen");
 		}
