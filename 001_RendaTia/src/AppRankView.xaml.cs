@@ -29,9 +29,20 @@ namespace RendaTia
         }
 
 
+        /// <summary>
+        /// Once the ad is dismissed the rank page closes; the quiz and lesson pages then close
+        /// themselves as they appear again, and the lesson list clears the flag.
+        /// </summary>
         public async void OnAddDismissed()
         {
-            
+            try
+            {
+                CommonLib.IsAddDismissed = true;
+                await Navigation.PopAsync(true);
+            }
+            catch (Exception ex)
+            {
+            }
         }
         /// <summary>
         /// Shared tap handler for all four colour stacks; the sender decides which colour is

@@ -12,7 +12,7 @@ namespace RendaTia.Tests
 {
 	public class QuizTests
 	{
-		static readonly Dictionary<string, string> words = new Dictionary<string, string> { { "cat", "قطة" }, { "dog", "كلب" }, { "bird", "طائر" }, { "fish", "سمكة" } };
+		internal static readonly Dictionary<string, string> Words = new Dictionary<string, string> { { "cat", "قطة" }, { "dog", "كلب" }, { "bird", "طائر" }, { "fish", "سمكة" } };
 
 		/// <summary>
 		/// Opens the first lesson and moves to the carousel's first page, which opens the quiz.
@@ -59,18 +59,18 @@ namespace RendaTia.Tests
 			return Device.Find<DragContentView>(quiz, "stkBody");
 		}
 
-		static ViewGroup Column(DragContentView drag, int id)
+		internal static ViewGroup Column(DragContentView drag, int id)
 		{
 			return (ViewGroup)Platform.GetRenderer(drag).View.FindViewById(id);
 		}
 
-		static List<Android.Widget.Button> Sources(DragContentView drag)
+		internal static List<Android.Widget.Button> Sources(DragContentView drag)
 		{
 			var rows = Column(drag, Resource.Id.sourcecontent);
 			return Enumerable.Range(0, rows.ChildCount).Select(i => (Android.Widget.Button)((ViewGroup)rows.GetChildAt(i)).GetChildAt(0)).ToList();
 		}
 
-		static ViewGroup Slot(DragContentView drag, string arabic)
+		internal static ViewGroup Slot(DragContentView drag, string arabic)
 		{
 			var slots = Column(drag, Resource.Id.destinationcontent);
 			return Enumerable.Range(0, slots.ChildCount).Select(i => (ViewGroup)slots.GetChildAt(i)).Single(s => ((Android.Widget.Button)s.GetChildAt(0)).Text == arabic);
@@ -79,7 +79,7 @@ namespace RendaTia.Tests
 		/// <summary>
 		/// Touches the source down and drops it on the target, as Android delivers them.
 		/// </summary>
-		static void Drag(Android.Views.View source, Android.Views.View target)
+		internal static void Drag(Android.Views.View source, Android.Views.View target)
 		{
 			source.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, 0, 0, 0));
 			target.DispatchDragEvent(new DragEvent(DragAction.Entered));
@@ -102,8 +102,8 @@ namespace RendaTia.Tests
 				if (i < 4)
 				{
 					string text = ((ImageButton)header).Text;
-					word = i < 2 ? text : words.Single(w => w.Value == text).Key;
-					Assert.Contains(word, words.Keys);
+					word = i < 2 ? text : Words.Single(w => w.Value == text).Key;
+					Assert.Contains(word, Words.Keys);
 				}
 				else
 				{
@@ -139,13 +139,13 @@ namespace RendaTia.Tests
 			var drag = ToDragQuiz(quiz);
 			var done = Device.Find<Button>(quiz, "btnDone");
 			var sources = Sources(drag);
-			Assert.Equal(words.Keys.OrderBy(w => w), sources.Select(s => s.Text).OrderBy(w => w));
+			Assert.Equal(Words.Keys.OrderBy(w => w), sources.Select(s => s.Text).OrderBy(w => w));
 
-			Drag(sources[0], Slot(drag, words[sources[1].Text]));
-			Drag(sources[1], Slot(drag, words[sources[0].Text]));
-			Drag(sources[2], Slot(drag, words[sources[2].Text]));
+			Drag(sources[0], Slot(drag, Words[sources[1].Text]));
+			Drag(sources[1], Slot(drag, Words[sources[0].Text]));
+			Drag(sources[2], Slot(drag, Words[sources[2].Text]));
 			Assert.False(done.IsEnabled);
-			Drag(sources[3], Slot(drag, words[sources[3].Text]));
+			Drag(sources[3], Slot(drag, Words[sources[3].Text]));
 			Assert.True(done.IsEnabled);
 
 			done.SendClicked();
@@ -166,7 +166,7 @@ namespace RendaTia.Tests
 			var done = Device.Find<Button>(quiz, "btnDone");
 			var sources = Sources(drag);
 			var homes = sources.Select(s => (ViewGroup)s.Parent).ToList();
-			var slots = sources.Select(s => Slot(drag, words[s.Text])).ToList();
+			var slots = sources.Select(s => Slot(drag, Words[s.Text])).ToList();
 
 			Drag(sources[0], slots[1]);
 			Assert.Equal(ViewStates.Gone, slots[1].GetChildAt(0).Visibility);
