@@ -73,7 +73,14 @@ namespace RendaTia.Tests
 		/// </summary>
 		public static System.Collections.Generic.List<System.Collections.Generic.IDictionary<string, string>> Hits
 		{
-			get { return GoogleAnalytics.GetInstance(null).Trackers.Last(t => t.TrackingId == CommonLib.GoogleAnalitycsKey).Hits; }
+			get
+			{
+				var hits = GoogleAnalytics.GetInstance(null).Trackers.Last(t => t.TrackingId == CommonLib.GoogleAnalitycsKey).Hits;
+				lock (hits)
+				{
+					return hits.ToList();
+				}
+			}
 		}
 
 		public static Page Shown
