@@ -34,17 +34,22 @@ namespace RendaTia.Tests
 		}
 
 		/// <summary>
-		/// The list's rows as the device's list view shows them: each headline with its tiles.
+		/// The list's rows as the device's list view shows them: each a headline and its tiles.
 		/// </summary>
-		internal static List<string> Rows(DisplayLessonList list)
+		internal static List<StackLayout> RowViews(DisplayLessonList list)
 		{
 			var cells = ((ITemplatedItemsView<Cell>)Device.Find<CParallax>(list, "cParallax")).TemplatedItems;
-			return cells.Select(cell =>
-			{
-				var row = (StackLayout)((ViewCell)cell).View;
-				var tiles = ((StackLayout)((ScrollView)row.Children[1]).Content).Children.Cast<LessonViewCell>();
-				return ((Label)row.Children[0]).Text + ": " + string.Join(", ", tiles.Select(t => Device.Find<Label>(t, "txtTitle").Text));
-			}).ToList();
+			return cells.Select(cell => (StackLayout)((ViewCell)cell).View).ToList();
+		}
+
+		internal static IEnumerable<LessonViewCell> Tiles(StackLayout row)
+		{
+			return ((StackLayout)((ScrollView)row.Children[1]).Content).Children.Cast<LessonViewCell>();
+		}
+
+		static List<string> Rows(DisplayLessonList list)
+		{
+			return RowViews(list).Select(row => ((Label)row.Children[0]).Text + ": " + string.Join(", ", Tiles(row).Select(t => Device.Find<Label>(t, "txtTitle").Text))).ToList();
 		}
 
 		[Fact]
@@ -94,9 +99,7 @@ namespace RendaTia.Tests
 
 			Assert.Equal(new[] { "الحيوانات: الحيوانات الأليفة, حيوانات المزرعة", "الطعام: الفواكه" }, Rows(list));
 			Assert.Equal("cat", CommonLib.lessonsList.lessons[0].contents[0].from_text);
-			var badges = ((ITemplatedItemsView<Cell>)Device.Find<CParallax>(list, "cParallax")).TemplatedItems
-				.SelectMany(c => ((StackLayout)((ScrollView)((StackLayout)((ViewCell)c).View).Children[1]).Content).Children)
-				.Select(t => (Device.Find<Image>(t, "imgResult").Source as FileImageSource)?.File);
+			var badges = RowViews(list).SelectMany(Tiles).Select(t => (Device.Find<Image>(t, "imgResult").Source as FileImageSource)?.File);
 			Assert.Equal(new[] { null, "rd_orange_deselect", null }, badges);
 		}
 

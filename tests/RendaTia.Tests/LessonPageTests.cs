@@ -16,9 +16,7 @@ namespace RendaTia.Tests
 		internal static EventListCarouselPage Open()
 		{
 			var list = Device.Shown as DisplayLessonList ?? LessonListTests.Choose("stackFirst");
-			var tiles = ((ITemplatedItemsView<Cell>)Device.Find<CParallax>(list, "cParallax")).TemplatedItems[0];
-			var tile = ((StackLayout)((ScrollView)((StackLayout)((ViewCell)tiles).View).Children[1]).Content).Children[0];
-			Device.Tap(tile);
+			Device.Tap(LessonListTests.Tiles(LessonListTests.RowViews(list)[0]).First());
 			Device.Until(() => Device.Shown is EventListCarouselPage);
 			return (EventListCarouselPage)Device.Shown;
 		}

@@ -12,10 +12,10 @@ namespace RendaTia.Tests
 		{
 			Device.Start();
 			var quiz = QuizTests.OpenQuiz();
-			QuizTests.ToDragQuiz(quiz);
-			foreach (var source in QuizTests.Sources(Device.Find<DragContentView>(quiz, "stkBody")))
+			var drag = QuizTests.ToDragQuiz(quiz);
+			foreach (var source in QuizTests.Sources(drag))
 			{
-				QuizTests.Drag(source, QuizTests.Slot(Device.Find<DragContentView>(quiz, "stkBody"), QuizTests.Words[source.Text]));
+				QuizTests.Drag(source, QuizTests.Slot(drag, QuizTests.Words[source.Text]));
 			}
 			var done = Device.Find<Button>(quiz, "btnDone");
 			done.SendClicked();
