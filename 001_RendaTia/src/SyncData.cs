@@ -84,11 +84,11 @@ namespace RendaTia
                                 {
                                     #region Save lesson 
 
-                                    // Every row gets a fresh UUID, so SaveContent always inserts
-                                    // and never updates.
+                                    // Every row keeps the word's own id, so a word saved again
+                                    // is updated.
                                     _content.SaveContent(new Content_db
                                     {
-                                        id = UUIDGenerator.Instance.GenerateUUID(),
+                                        id = content.id,
                                         lesson_id = content.lesson_id,
                                         from_text = content.from_text,
                                         to_text = content.to_text,

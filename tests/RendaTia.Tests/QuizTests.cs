@@ -158,6 +158,19 @@ namespace RendaTia.Tests
 		}
 
 		[Fact]
+		public void ASyncedLessonsQuizWorksOffline()
+		{
+			Device.Start();
+			LessonListTests.Choose("stackFirst");
+			Device.Shown.Navigation.PopAsync();
+			Android.Net.ConnectivityManager.NetworkOn = false;
+			var quiz = OpenQuiz();
+
+			Assert.Single(Device.Find<StackLayout>(quiz, "StkHeader").Children);
+			Assert.Equal(4, Options(quiz).Count);
+		}
+
+		[Fact]
 		public void AMovedSourceFreesItsSlotAndTheBackgroundSendsItHome()
 		{
 			Device.Start();
