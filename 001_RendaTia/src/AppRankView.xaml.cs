@@ -172,6 +172,7 @@ namespace RendaTia
         async public void delay()
         {
             await System.Threading.Tasks.Task.Delay(1500);
+            await Navigation.PopAsync(true);
         }
 
         /// <summary>

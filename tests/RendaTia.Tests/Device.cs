@@ -30,6 +30,8 @@ namespace RendaTia.Tests
 			{
 				NotificationManagerCompat.Posted.Clear();
 			}
+			// A new app holds no handlers on the interstitial from an earlier test's pages.
+			DependencyService.Register<IAdmobInterstitial, AdmobInterstitial>();
 			Android.App.Application.Context.StartActivity(typeof(SplashActivity));
 		}
 

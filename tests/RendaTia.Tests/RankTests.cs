@@ -7,11 +7,8 @@ namespace RendaTia.Tests
 {
 	public class RankTests
 	{
-		[Fact]
-		public void AColourIsSavedShownOnTheTileAndTheAppGoesBackToTheList()
+		static AppRankView OpenRank(QuizeListView_1 quiz)
 		{
-			Device.Start();
-			var quiz = QuizTests.OpenQuiz();
 			var drag = QuizTests.ToDragQuiz(quiz);
 			foreach (var source in QuizTests.Sources(drag))
 			{
@@ -20,7 +17,14 @@ namespace RendaTia.Tests
 			var done = Device.Find<Button>(quiz, "btnDone");
 			done.SendClicked();
 			done.SendClicked();
-			var rank = Assert.IsType<AppRankView>(Device.Shown);
+			return Assert.IsType<AppRankView>(Device.Shown);
+		}
+
+		[Fact]
+		public void AColourIsSavedShownOnTheTileAndTheAppGoesBackToTheList()
+		{
+			Device.Start();
+			var rank = OpenRank(QuizTests.OpenQuiz());
 			int shown = InterstitialAd.Shown;
 
 			Device.Tap(Device.Find<StackLayout>(rank, "stkOrange"));
@@ -38,6 +42,20 @@ namespace RendaTia.Tests
 			Device.Until(() => Device.Shown is DisplayLessonList);
 			Assert.Equal(new[] { "HomePage", "DisplayLessonList" }, Device.Shown.Navigation.NavigationStack.Select(p => p.GetType().Name));
 			Assert.False(CommonLib.IsAddDismissed);
+		}
+
+		[Fact]
+		public void TheCloseButtonShowsTheAdAndGoesBackToTheQuiz()
+		{
+			Device.Start();
+			var quiz = QuizTests.OpenQuiz();
+			var rank = OpenRank(quiz);
+			int shown = InterstitialAd.Shown;
+
+			Device.Tap(Device.Find<Label>(rank, "btnClose"));
+
+			Assert.Equal(shown + 1, InterstitialAd.Shown);
+			Device.Until(() => Device.Shown == quiz);
 		}
 	}
 }
