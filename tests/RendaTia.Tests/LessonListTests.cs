@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.Net;
-using Newtonsoft.Json;
 using Solretor.Pages.Lessons;
 using Xamarin.Forms;
 using Xunit;
@@ -29,8 +28,7 @@ namespace RendaTia.Tests
 
 		static List<string> Saved()
 		{
-			var saved = JsonConvert.DeserializeObject<LessonsList>(DependencyService.Get<IExtensionMethods>().GetLessonsFromSetting());
-			return saved == null ? new List<string>() : saved.lessons.Select(l => l.id).ToList();
+			return new GetLessonsData().deserializedContentResult().Result.lessons.Select(l => l.id).ToList();
 		}
 
 		/// <summary>
