@@ -24,19 +24,14 @@ namespace RendaTia
 
                 foreach (var t in _parameters)
                 {
-                    // Pairs are joined without encoding each part first, e.g. {a=1, b=2} gives
-                    // "a=1&b=2".
-                    text += (text == string.Empty ? string.Empty : "&") + t.Key + "=" + t.Value;
+                    // Each key and value is encoded on its own, e.g. {a=1, b=x&y} gives
+                    // "a=1&b=x%26y".
+                    text += (text == string.Empty ? string.Empty : "&") + Uri.EscapeDataString(t.Key) + "=" + Uri.EscapeDataString(t.Value);
                 }
-                // This escapes the whole string at once, so '&' or '=' inside a value still splits
-                // the pair.
-                text = Uri.EscapeUriString(text);
                 HttpContent content = new StringContent(text);
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-                var response = client.PostAsync(_url, content);
-                // Blocks on the result instead of awaiting it, so this method runs synchronously
-                // despite being async.
-                var result = ((object)response.Result.Content.ReadAsStringAsync().Result).ToString();
+                var response = await client.PostAsync(_url, content);
+                var result = ((object)await response.Content.ReadAsStringAsync()).ToString();
                 return result;
             }
             catch (Exception ex)
@@ -63,13 +58,12 @@ namespace RendaTia
 
             foreach (var t in _parameters)
             {
-                text += (text == string.Empty ? string.Empty : "&") + t.Key + "=" + t.Value;
+                text += (text == string.Empty ? string.Empty : "&") + Uri.EscapeDataString(t.Key) + "=" + Uri.EscapeDataString(t.Value);
             }
-            text = Uri.EscapeUriString(text);
             HttpContent content = new StringContent(text);
             content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-            var response = client.PostAsync(_url, content);
-            var result = ((object)response.Result.Content.ReadAsStringAsync().Result).ToString();
+            var response = await client.PostAsync(_url, content);
+            var result = ((object)await response.Content.ReadAsStringAsync()).ToString();
             return result;
             
         }

@@ -88,8 +88,7 @@ namespace RendaTia
 			IsAppSyncComplete = DependencyService.Get<IExtensionMethods>().IsAppSyncComplete();
 			IsNetworkAvailable = DependencyService.Get<IExtensionMethods>().IsNetworkAvailable();
 
-			// GetLessons is async void, so this await does not wait for a web fetch to finish
-			// before sync and binding run.
+			// The lessons and their ids are loaded before sync and binding run.
 			await System.Threading.Tasks.Task.Run(() => GetLessons(IsNetworkAvailable, IsAppSyncComplete));
 
 			data.StartSync(level_id);
@@ -120,7 +119,7 @@ namespace RendaTia
 
 
 
-		public async void GetLessons(bool IsNetworkAvailable, bool IsAppSyncComplete)
+		public async Task GetLessons(bool IsNetworkAvailable, bool IsAppSyncComplete)
 		{
 			try
 			{

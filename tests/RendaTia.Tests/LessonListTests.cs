@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.Net;
+using Newtonsoft.Json;
 using Solretor.Pages.Lessons;
 using Xamarin.Forms;
 using Xunit;
@@ -60,6 +61,17 @@ namespace RendaTia.Tests
 			Assert.Equal(new[] { "المنزل: الغرف, الأثاث", "السفر: المواصلات" }, Rows(list));
 			Assert.False(Device.Find<ActivityIndicator>(list, "loaderDownload").IsVisible);
 			Assert.Equal(new[] { 104, 105, 106 }, CommonLib.lessonIDList);
+		}
+
+		[Fact]
+		public void TheLessonServiceIsCalledWithoutBlockingTheCaller()
+		{
+			Device.Start();
+
+			var call = CallApi.CallApiPost(CommonLib.LessonsUrl, new Dictionary<string, string> { { "level_id", "15" } });
+
+			Assert.False(call.IsCompleted);
+			Assert.Equal(new[] { "104", "105", "106" }, JsonConvert.DeserializeObject<LessonsList>(call.Result).lessons.Select(l => l.id));
 		}
 
 		[Fact]
