@@ -12,10 +12,10 @@ namespace RendaTia
         public async Task<bool> StartSync(int level_id)
         {    
             CancellationTokenSource cts = new CancellationTokenSource();
-            // Awaiting StartNew only gives back the inner task from the async lambda, and t2 is
-            // never awaited. StartSync therefore returns true before the sync has finished.
+            // Awaiting StartNew only gives back the inner task from the async lambda, so t2 is
+            // awaited too: StartSync returns once the sync has finished.
             Task<bool> t2 = await Task.Factory.StartNew((state) => Start(level_id), TaskCreationOptions.LongRunning, cts.Token);
-            return true;
+            return await t2;
         }
 
         public async Task<bool> Start(int level_id)
@@ -26,8 +26,9 @@ namespace RendaTia
             }
             catch (Exception)
             {
-                // On failure the flag is cleared and true is still returned.
+                // On failure the flag is cleared and false is returned.
                 CommonLib.IsSyncRunning = false;
+                return false;
             }         
             return true;
         }

@@ -89,6 +89,11 @@ namespace RendaTia.Tests
 				Assert.Equal(new[] { "المهن", "المكتب", "الطقس" }, lessons.GetLessonsFromLevelId("16").Select(l => l.lessontitle));
 				Assert.Equal(new[] { "doctor", "teacher", "engineer", "farmer" }, contents.GetLessonsFromlessonId("107").Select(c => c.from_text));
 			}
+
+			// A caller that awaits the sync finds the level's lessons saved.
+			DependencyService.Get<IExtensionMethods>().SaveLessonsToSetting(new LessonsList());
+			Assert.True(new SyncData().StartSync(16).Result);
+			Assert.Equal(new[] { "107", "108", "109" }, Saved().OrderBy(id => id));
 		}
 
 		[Fact]
