@@ -152,7 +152,8 @@ namespace RendaTia
 					}
 					catch (Exception)
 					{
-
+						// What was read so far is bound, not the list of the level shown before.
+						CommonLib.lessonsList = _lessonsList;
 					}
 					finally
 					{
@@ -222,6 +223,11 @@ namespace RendaTia
 				string currentHeadline = string.Empty;
 				foreach (var item in CommonLib.lessonsList.lessons)
 				{
+					// A lesson with no contents has no tile and opens no group.
+					if (item.contents.Count == 0)
+					{
+						continue;
+					}
 					if (currentHeadline == string.Empty)
 					{
 
@@ -243,8 +249,7 @@ namespace RendaTia
 
 						currentHeadline = item.lessonname.Split('.')[0];
 					}
-					// Only the first content of each lesson is shown; a lesson with no contents
-					// throws and the whole binding is abandoned.
+					// Only the first content of each lesson is shown.
 					lessonBinding.ContentList.Add(item.contents[0]);
 
 				
