@@ -34,8 +34,7 @@ namespace RendaTia
                 // again.
                 if (CommonLib.IsAddDismissed)
                 {
-                    // Task.Run waits only until delay() reaches its first await, not for the full
-                    // 1.5 seconds.
+                    // The page waits the 1.5 seconds of delay() before it closes.
                     await System.Threading.Tasks.Task.Run(() => delay());
                     Navigation.PopAsync(true);
                 }
@@ -126,7 +125,7 @@ namespace RendaTia
 
         }
 
-        async public void delay()
+        async public System.Threading.Tasks.Task delay()
         {
             await System.Threading.Tasks.Task.Delay(1500);
         }
