@@ -37,6 +37,7 @@ namespace RendaTia
         {
             try
             {
+                DependencyService.Get<IAdmobInterstitial>().Dismissed -= OnAddDismissed;
                 CommonLib.IsAddDismissed = true;
                 await Navigation.PopAsync(true);
             }
@@ -86,8 +87,8 @@ namespace RendaTia
                 DIsplayLoader(true);
 
                 IAdmobInterstitial admbInter = DependencyService.Get<IAdmobInterstitial>();
-                // A handler is attached on every tap, so tapping twice leaves two subscriptions on
-                // the interstitial service.
+                // A handler is attached on every tap; each one removes itself when the ad is
+                // dismissed.
                 admbInter.Dismissed += OnAddDismissed;
                 admbInter.Show("ca-app-pub-0000000000000000/0000000000");
 
@@ -171,6 +172,7 @@ namespace RendaTia
 
         async public void delay()
         {
+            DependencyService.Get<IAdmobInterstitial>().Dismissed -= delay;
             await System.Threading.Tasks.Task.Delay(1500);
             await Navigation.PopAsync(true);
         }
