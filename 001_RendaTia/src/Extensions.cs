@@ -81,7 +81,7 @@ namespace RendaTia
 
 			try
 			{
-				ImageThumbUrl = CommonLib.ImageThumbUrl + content.picture.ReplacePngToJpg ();
+				ImageThumbUrl = content.picture == null ? string.Empty : CommonLib.ImageThumbUrl + content.picture.ReplacePngToJpg ();
 			}
 			catch (Exception ex)
 			{
@@ -97,7 +97,7 @@ namespace RendaTia
 
 			try
 			{
-				ImageUrl = CommonLib.ImageUrl + content.picture.ReplacePngToJpg ();
+				ImageUrl = content.picture == null ? string.Empty : CommonLib.ImageUrl + content.picture.ReplacePngToJpg ();
 			}
 			catch (Exception ex)
 			{

@@ -63,7 +63,7 @@ namespace RendaTia
 			set 
 			{
 				isFocused = value;
-				stkOverLay.BackgroundColor = isFocused ? Color.White : Color.Black;
+				stkOverLay.BackgroundColor = isSelected ? Color.Red : (isFocused ? Color.White : Color.Black);
 
 				if (OnSelectionChange != null)
 				{
