@@ -62,14 +62,15 @@ namespace RendaTia.Droid
            
             Calendar startDate = Calendar.GetInstance(Java.Util.TimeZone.Default);
             startDate.Set(CalendarField.Year, DateTime.Now.Year);
-            startDate.Set(CalendarField.Month, DateTime.Now.Month);
+            startDate.Set(CalendarField.Month, DateTime.Now.Month - 1);
             startDate.Set(CalendarField.DayOfMonth, DateTime.Now.Day);
-            startDate.Set(CalendarField.Hour, 9);
+            startDate.Set(CalendarField.HourOfDay, 9);
             startDate.Set(CalendarField.Minute, 0);
             startDate.Set(CalendarField.Second, 0);
-            // Second was just set to 0, so this is 0 and the first trigger is at 0 ms of elapsed
-            // realtime.
-            long totalSeconds = startDate.Get(CalendarField.Second);
+            // The first reminder is today at 9:00, or tomorrow once that time has passed.
+            if (startDate.TimeInMillis <= Java.Lang.JavaSystem.CurrentTimeMillis())
+                startDate.Add(CalendarField.DayOfMonth, 1);
+            long totalSeconds = startDate.TimeInMillis / 1000;
             Intent alarmIntent=new Intent(Forms.Context, typeof(AlarmReceiver));
             alarmIntent.PutExtra("message", "هذا وقت للتعلم! تعلم القليل من مفردات الآن");
             alarmIntent.PutExtra("title", string.Empty);
@@ -78,9 +79,8 @@ namespace RendaTia.Droid
             // with UpdateCurrent, reusing a code would overwrite the other reminder's extras.
             PendingIntent pendingIntent = PendingIntent.GetBroadcast(Forms.Context, 0, alarmIntent, PendingIntentFlags.UpdateCurrent);
             AlarmManager manager = (AlarmManager)Forms.Context.GetSystemService(Context.AlarmService);
-            // ElapsedRealtime counts from boot, so the calendar fields set above do not affect
-            // when this fires; it repeats every IntervalDay.
-            manager.SetRepeating(AlarmType.ElapsedRealtime, totalSeconds * 1000, AlarmManager.IntervalDay, pendingIntent);
+            // The trigger is wall-clock time; it repeats every IntervalDay.
+            manager.SetRepeating(AlarmType.RtcWakeup, totalSeconds * 1000, AlarmManager.IntervalDay, pendingIntent);
           
 
 
@@ -94,14 +94,16 @@ namespace RendaTia.Droid
             PendingIntent pendingIntent2 = PendingIntent.GetBroadcast(Forms.Context, 1, alarmIntent2, PendingIntentFlags.UpdateCurrent);
             Calendar startDate2 = Calendar.GetInstance(Java.Util.TimeZone.Default);
             startDate2.Set(CalendarField.Year, DateTime.Now.Year);
-            startDate2.Set(CalendarField.Month, DateTime.Now.Month);
+            startDate2.Set(CalendarField.Month, DateTime.Now.Month - 1);
             startDate2.Set(CalendarField.DayOfMonth, DateTime.Now.Day);
-            startDate2.Set(CalendarField.Hour, 19);
+            startDate2.Set(CalendarField.HourOfDay, 19);
             startDate2.Set(CalendarField.Minute, 0);
             startDate2.Set(CalendarField.Second, 0);
-            // As with the first alarm, this is 0 because Second was set to 0.
-            long totalSeconds2 = startDate2.Get(CalendarField.Second);
-            manager2.SetRepeating(AlarmType.ElapsedRealtime, totalSeconds2 * 1000, AlarmManager.IntervalDay, pendingIntent2);
+            // As with the first alarm: today at 19:00, or tomorrow once that time has passed.
+            if (startDate2.TimeInMillis <= Java.Lang.JavaSystem.CurrentTimeMillis())
+                startDate2.Add(CalendarField.DayOfMonth, 1);
+            long totalSeconds2 = startDate2.TimeInMillis / 1000;
+            manager2.SetRepeating(AlarmType.RtcWakeup, totalSeconds2 * 1000, AlarmManager.IntervalDay, pendingIntent2);
 
 
         }

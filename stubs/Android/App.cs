@@ -1,6 +1,7 @@
 // Stand-in for the Android.App types of Mono.Android that the app calls: activities and their
 // lifecycle, alarms, pending intents and notifications.
 using System;
+using System.Collections.Generic;
 using Android.Content;
 using Android.Content.PM;
 using Android.Graphics.Drawables;
@@ -94,7 +95,7 @@ namespace Android.App
 
 	public enum AlarmType
 	{
-		ElapsedRealtime = 3
+		RtcWakeup = 0
 	}
 
 	public class AlarmManager : Java.Lang.Object
@@ -102,11 +103,20 @@ namespace Android.App
 		public const long IntervalDay = 86400000;
 
 		/// <summary>
-		/// An alarm whose time has passed goes off at once; no clock runs for later ones.
+		/// The alarms set, each with the wall-clock time it first goes off (stand-in only).
+		/// </summary>
+		public static readonly List<KeyValuePair<long, PendingIntent>> Alarms = new List<KeyValuePair<long, PendingIntent>>();
+
+		/// <summary>
+		/// An alarm whose time has passed goes off at once; later ones are only kept, as no clock runs.
 		/// </summary>
 		public void SetRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation)
 		{
-			if (triggerAtMillis <= Environment.TickCount64)
+			lock (Alarms)
+			{
+				Alarms.Add(new KeyValuePair<long, PendingIntent>(triggerAtMillis, operation));
+			}
+			if (triggerAtMillis <= Java.Lang.JavaSystem.CurrentTimeMillis())
 			{
 				operation.Send();
 			}

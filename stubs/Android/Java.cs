@@ -51,7 +51,7 @@ namespace Java.Util
 		Year = 1,
 		Month = 2,
 		DayOfMonth = 5,
-		Hour = 10,
+		HourOfDay = 11,
 		Minute = 12,
 		Second = 13
 	}
@@ -62,7 +62,8 @@ namespace Java.Util
 	}
 
 	/// <summary>
-	/// Starts at the current local time (months counted from 0, as in Java); Set changes one field.
+	/// Starts at the current local time (months counted from 0, as in Java); Set and Add change one
+	/// field, and a field past its range carries into the next, as Java's lenient calendar does.
 	/// </summary>
 	public class Calendar : Java.Lang.Object
 	{
@@ -75,7 +76,7 @@ namespace Java.Util
 			calendar.fields[CalendarField.Year] = now.Year;
 			calendar.fields[CalendarField.Month] = now.Month - 1;
 			calendar.fields[CalendarField.DayOfMonth] = now.Day;
-			calendar.fields[CalendarField.Hour] = now.Hour;
+			calendar.fields[CalendarField.HourOfDay] = now.Hour;
 			calendar.fields[CalendarField.Minute] = now.Minute;
 			calendar.fields[CalendarField.Second] = now.Second;
 			return calendar;
@@ -86,9 +87,19 @@ namespace Java.Util
 			fields[field] = value;
 		}
 
-		public int Get(CalendarField field)
+		public void Add(CalendarField field, int amount)
 		{
-			return fields[field];
+			fields[field] += amount;
+		}
+
+		public long TimeInMillis
+		{
+			get
+			{
+				var local = new DateTime(fields[CalendarField.Year], 1, 1).AddMonths(fields[CalendarField.Month]).AddDays(fields[CalendarField.DayOfMonth] - 1)
+					.AddHours(fields[CalendarField.HourOfDay]).AddMinutes(fields[CalendarField.Minute]).AddSeconds(fields[CalendarField.Second]);
+				return new DateTimeOffset(local).ToUnixTimeMilliseconds();
+			}
 		}
 	}
 }

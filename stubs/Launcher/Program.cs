@@ -1,5 +1,5 @@
-// The phone's part: starts the app's launcher activity as Android does, prints the notifications
-// posted and the screen shown, waits for Enter, then sends the app to the background.
+// The phone's part: starts the app's launcher activity as Android does, prints the alarms set, the
+// notifications posted and the screen shown, waits for Enter, then sends the app to the background.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +16,10 @@ namespace Launcher
 			var launcher = Assembly.Load("RendaTiaDroid").GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
 			Android.App.Application.Context.StartActivity(launcher);
 
+			foreach (var alarm in AlarmManager.Alarms)
+			{
+				Console.WriteLine("Alarm at " + DateTimeOffset.FromUnixTimeMilliseconds(alarm.Key).LocalDateTime.ToString("yyyy-MM-dd HH:mm"));
+			}
 			foreach (var posted in NotificationManagerCompat.Posted)
 			{
 				Console.WriteLine("Notification " + posted.Key + ": " + posted.Value.ContentText);

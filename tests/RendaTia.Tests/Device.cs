@@ -30,6 +30,10 @@ namespace RendaTia.Tests
 			{
 				NotificationManagerCompat.Posted.Clear();
 			}
+			lock (Android.App.AlarmManager.Alarms)
+			{
+				Android.App.AlarmManager.Alarms.Clear();
+			}
 			// A new app holds no handlers on the interstitial from an earlier test's pages.
 			DependencyService.Register<IAdmobInterstitial, AdmobInterstitial>();
 			Android.App.Application.Context.StartActivity(typeof(SplashActivity));

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Android.App;
 using Android.Support.V4.App;
@@ -23,7 +24,14 @@ namespace RendaTia.Tests
 		public void RemindersArePostedAndOpenTheApp()
 		{
 			Device.Start();
+			Assert.Empty(NotificationManagerCompat.Posted);
+			var alarms = AlarmManager.Alarms.ToList();
+			var times = alarms.Select(a => DateTimeOffset.FromUnixTimeMilliseconds(a.Key).LocalDateTime).ToList();
+			Assert.Equal(new[] { new TimeSpan(9, 0, 0), new TimeSpan(19, 0, 0) }, times.Select(t => t.TimeOfDay));
+			Assert.All(times, t => Assert.InRange(t, DateTime.Now, DateTime.Now.AddDays(1)));
 
+			// The device's clock reaches each reminder's time.
+			alarms.ForEach(a => a.Value.Send());
 			var posted = NotificationManagerCompat.Posted;
 			Assert.Equal(new[] { 0, 1 }, posted.Keys);
 			Assert.Equal("هذا وقت للتعلم! تعلم القليل من مفردات الآن", posted[0].ContentText);
