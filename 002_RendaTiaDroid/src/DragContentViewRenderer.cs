@@ -257,6 +257,8 @@ namespace RendaTia.Droid
                 // Every slot is cast to LinearLayout and every child is expected to carry a
                 // CustomObject tag.
                 LinearLayout layout = (LinearLayout)DestinationContainer.GetChildAt(container);
+                viewsource = null;
+                viewdestination = null;
                 for (int child = 0; child < layout.ChildCount; child++)
                 {
                     View legCtrl = layout.GetChildAt(child);
@@ -270,9 +272,11 @@ namespace RendaTia.Droid
                     }
                 }
 
-                // Throws if a slot has no dropped source, because viewsource stays null for it; as
-                // the variables are not reset per slot, a later slot can also reuse the previous
-                // slot's views.
+                // A slot with no dropped source has nothing to colour.
+                if (viewsource == null)
+                {
+                    continue;
+                }
                 if (((CustomObject)viewsource.Tag).SourceId == ((CustomObject)viewdestination.Tag).SourceId)
                 {
                     viewsource.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.custom_button_source_chk));

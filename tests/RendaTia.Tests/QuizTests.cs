@@ -158,6 +158,21 @@ namespace RendaTia.Tests
 		}
 
 		[Fact]
+		public void CheckingBeforeAnyWordIsPlacedMarksTheDragQuizWrong()
+		{
+			Device.Start();
+			var quiz = OpenQuiz();
+			var drag = ToDragQuiz(quiz);
+			var done = Device.Find<Button>(quiz, "btnDone");
+
+			done.SendClicked();
+
+			Assert.Equal("rd_red_deselect.png", Dots(quiz)[5]);
+			Assert.Equal("استمر", done.Text);
+			Assert.All(Sources(drag), s => Assert.Equal("custom_button_source_layout", s.Background.ToString()));
+		}
+
+		[Fact]
 		public void ASyncedLessonsQuizWorksOffline()
 		{
 			Device.Start();
