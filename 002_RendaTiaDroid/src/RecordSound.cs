@@ -26,7 +26,7 @@ namespace RendaTia.Droid
                 _recorder.SetOutputFormat(OutputFormat.Mpeg4);
                 _recorder.SetAudioEncoder(AudioEncoder.AmrNb);
                 if (!System.IO.File.Exists(path))
-                    System.IO.File.Create(path);
+                    System.IO.File.Create(path).Dispose();
 
                 _recorder.SetOutputFile(path);
                 _recorder.Prepare();
@@ -35,7 +35,8 @@ namespace RendaTia.Droid
             }
             catch (System.Exception ex)
             {
-
+                // The caller learns that recording did not start.
+                throw;
             }
         }
 
