@@ -25,9 +25,9 @@ namespace RendaTia.Droid
 
 			var MainPage = new Intent (context, typeof(MainActivity));
 
-			// Request code 0 is shared by every reminder, and CancelCurrent cancels any matching
-			// PendingIntent before this one is created.
-			PendingIntent pd = PendingIntent.GetActivity(context, 0, MainPage, 
+			// Each reminder's id is its request code, so CancelCurrent cancels only the PendingIntent
+			// of an earlier notification with the same id, which this one replaces.
+			PendingIntent pd = PendingIntent.GetActivity(context, id, MainPage, 
 				PendingIntentFlags.CancelCurrent);
 			
 			NotificationManagerCompat notificationManager =

@@ -19,6 +19,7 @@ namespace RendaTia.Droid
 
 		protected override void OnElementChanged (ElementChangedEventArgs<Page> e)
 		{
+			base.OnElementChanged (e);
 			if (e.OldElement == null) {
 
 			}

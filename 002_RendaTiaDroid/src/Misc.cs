@@ -37,8 +37,8 @@ namespace RendaTia.Droid
          }
 
          /// <summary>
-         /// Forwards the listener's close to Dismissed; raised both when the ad closes and when the
-         /// user leaves the app through it.
+         /// Forwards the listener's close to Dismissed; raised once an ad, when it closes or when the
+         /// user leaves the app through it, whichever comes first.
          /// </summary>
          public async void OnCloseAdd()
          {
@@ -87,6 +87,7 @@ namespace RendaTia.Droid
 			if (OnCloseAdd != null)
 			{
                 OnCloseAdd();
+                OnCloseAdd = null;
 			}
 		}
 
@@ -98,6 +99,7 @@ namespace RendaTia.Droid
                  if (OnCloseAdd != null)
                 {
                     OnCloseAdd();
+                    OnCloseAdd = null;
                 }
             }
             catch (System.Exception ex)
