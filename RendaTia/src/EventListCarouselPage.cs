@@ -19,7 +19,7 @@ namespace RendaTia
 			var singleTapRecognizer = new TapGestureRecognizer();
 			singleTapRecognizer.Tapped += async (sender, e) =>
 			{
-				await Navigation.PushAsync(new QuizeListView_1(lesson_id));
+				await Navigation.PushAsync(new QuizeListView(lesson_id));
 			};
 
 		}
@@ -46,7 +46,7 @@ namespace RendaTia
 				// list.
 				if (Children[0] == cpage && !CommonLib.IsAddDismissed && !isPageLoad)
 				{
-					Navigation.PushAsync(new QuizeListView_1(lesson_id));
+					Navigation.PushAsync(new QuizeListView(lesson_id));
 					CurrentPage = Children[1];	
 				}
 			}

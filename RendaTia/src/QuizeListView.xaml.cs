@@ -6,7 +6,7 @@ using Xamarin.Forms;
 
 namespace RendaTia
 {
-    public partial class QuizeListView_1 : ContentPage
+    public partial class QuizeListView : ContentPage
     {
         private int lesson_id;
         private int selectedindex;
@@ -14,7 +14,7 @@ namespace RendaTia
         /// Builds the dot row and shows the first question straight away, so the page is never
         /// empty when it first appears.
         /// </summary>
-        public QuizeListView_1(int _lesson_id)
+        public QuizeListView(int _lesson_id)
         {
             InitializeComponent();
             NavigationPage.SetHasNavigationBar(this, false);

@@ -52,7 +52,7 @@ namespace RendaTia.Tests
 			Assert.Contains(Device.Hits, h => h["type"] == "event" && h["action"] == "Content Select" && h["label"] == "cat");
 
 			lesson.CurrentPage = lesson.Children[0];
-			Assert.IsType<QuizeListView_1>(Device.Shown);
+			Assert.IsType<QuizeListView>(Device.Shown);
 			Assert.Same(Word(lesson, "fish"), lesson.CurrentPage);
 		}
 

@@ -17,19 +17,19 @@ namespace RendaTia.Tests
 		/// <summary>
 		/// Opens the first lesson and moves to the carousel's first page, which opens the quiz.
 		/// </summary>
-		internal static QuizeListView_1 OpenQuiz()
+		internal static QuizeListView OpenQuiz()
 		{
 			var lesson = LessonPageTests.Open();
 			lesson.CurrentPage = lesson.Children[0];
-			return (QuizeListView_1)Device.Shown;
+			return (QuizeListView)Device.Shown;
 		}
 
-		static List<string> Dots(QuizeListView_1 quiz)
+		static List<string> Dots(QuizeListView quiz)
 		{
 			return Device.Find<StackLayout>(quiz, "stkTitle").Children.Select(d => ((FileImageSource)((Image)d).Source).File).ToList();
 		}
 
-		static List<ImageButtons> Options(QuizeListView_1 quiz)
+		static List<ImageButtons> Options(QuizeListView quiz)
 		{
 			return Device.Find<StackLayout>(quiz, "StkBody").Children.Cast<ImageButtons>().ToList();
 		}
@@ -39,7 +39,7 @@ namespace RendaTia.Tests
 			Device.Tap(Device.Find<StackLayout>(option, "stkLabel"));
 		}
 
-		static Button Check(QuizeListView_1 quiz)
+		static Button Check(QuizeListView quiz)
 		{
 			var check = Device.Find<Button>(quiz, "btnDoen");
 			check.SendClicked();
@@ -49,7 +49,7 @@ namespace RendaTia.Tests
 		/// <summary>
 		/// Answers the five questions with their first option and goes on to the drag quiz.
 		/// </summary>
-		internal static DragContentView ToDragQuiz(QuizeListView_1 quiz)
+		internal static DragContentView ToDragQuiz(QuizeListView quiz)
 		{
 			for (int i = 0; i < 5; i++)
 			{

@@ -7,7 +7,7 @@ namespace RendaTia.Tests
 {
 	public class RankTests
 	{
-		static AppRankView OpenRank(QuizeListView_1 quiz)
+		static AppRankView OpenRank(QuizeListView quiz)
 		{
 			var drag = QuizTests.ToDragQuiz(quiz);
 			foreach (var source in QuizTests.Sources(drag))
