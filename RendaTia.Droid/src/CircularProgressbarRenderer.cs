@@ -20,7 +20,7 @@ namespace RendaTia.Droid
             if (e.NewElement != null)
             {
                 var progressBar = new ProgressBar(Context);
-                progressBar.Click += (sender, args) => Element.OnCLicked();
+                progressBar.Click += (sender, args) => Element.OnClicked();
                 SetNativeControl(progressBar);
 
                 e.NewElement.OnImageChange += SetImage;

@@ -4,16 +4,16 @@ using Xamarin.Forms;
 namespace RendaTia
 {
     /// <summary>
-    /// StackLayout whose Dispose only raises IsDIspose for subscribers to handle.
+    /// StackLayout whose Dispose only raises IsDispose for subscribers to handle.
     /// </summary>
     public class AdMobView :StackLayout
     {
 		public AdMobView()
 		{}
-		public event Action IsDIspose;
+		public event Action IsDispose;
 		public void Dispose()
 		{
-			IsDIspose?.Invoke();
+			IsDispose?.Invoke();
 		}
 
 	}

@@ -84,7 +84,7 @@ namespace RendaTia
                 SetLessonResult(rankName);
                 // The loader stays visible while the ad loads; nothing in this handler hides it
                 // again.
-                DIsplayLoader(true);
+                DisplayLoader(true);
 
                 IAdmobInterstitial admbInter = DependencyService.Get<IAdmobInterstitial>();
                 // A handler is attached on every tap; each one removes itself when the ad is
@@ -151,7 +151,7 @@ namespace RendaTia
             try
             {
                 
-                    DIsplayLoader(true);
+                    DisplayLoader(true);
                     IAdmobInterstitial admbInter = DependencyService.Get<IAdmobInterstitial>();
                     admbInter.Dismissed += delay;
                     admbInter.Show(DependencyServicesAccess.AdMobInterstitial_AppRank);
@@ -209,7 +209,7 @@ namespace RendaTia
         /// <summary>
         /// Shows or hides the loading overlay.
         /// </summary>
-        public void DIsplayLoader(bool IsDiaplay)
+        public void DisplayLoader(bool IsDiaplay)
         {
             loader.IsVisible = IsDiaplay;
         }

@@ -13,7 +13,7 @@ namespace RendaTia
         /// <summary>
         /// Only raises OnSourceChange; a throwing handler is swallowed.
         /// </summary>
-        public void CHangeSource()
+        public void ChangeSource()
         {
             try
             {

@@ -59,7 +59,7 @@ namespace RendaTia
 		/// <summary>
 		/// Raises Clicked with this control as the sender.
 		/// </summary>
-		public void OnCLicked()
+		public void OnClicked()
 		{
 			if (Clicked != null)
 			{

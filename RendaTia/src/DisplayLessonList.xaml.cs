@@ -16,11 +16,11 @@ namespace RendaTia
 			{
 				CommonLib.CurrentLessonId = _Content.lesson_id;
 				CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Lesson List", "Select Lesson", _Content.lesson_id);
-				DIsplayDownloadLoader(true);
+				DisplayDownloadLoader(true);
 				// The lesson is looked up by id in the list loaded for the current level.
 				var lesson = CommonLib.lessonsList.lessons.Where(f => f.id == _Content.lesson_id).FirstOrDefault();
 				await System.Threading.Tasks.Task.Run(() => downloadFiles(lesson));
-				DIsplayDownloadLoader(false);
+				DisplayDownloadLoader(false);
        			Navigation.PushAsync(new EventListCarouselPage(Convert.ToInt32(_Content.lesson_id)),true);
 			}
 			catch (Exception) { }
@@ -78,7 +78,7 @@ namespace RendaTia
 		public async void loadData()
 		{
 			HideTableView(true);
-			DIsplayLoader(true);
+			DisplayLoader(true);
 
 			SyncData data = new SyncData();
 
@@ -95,7 +95,7 @@ namespace RendaTia
 
 			BindLesson();
 			HideTableView(false);
-			DIsplayLoader(false);
+			DisplayLoader(false);
 		}
 
 
@@ -105,13 +105,13 @@ namespace RendaTia
 			cParallax.IsVisible = !IsDiaplay;
 		}
 
-		public void DIsplayLoader(bool IsDiaplay)
+		public void DisplayLoader(bool IsDiaplay)
 		{
 			loader.IsVisible = IsDiaplay;
 		}
 
 
-		public void DIsplayDownloadLoader(bool IsDiaplay)
+		public void DisplayDownloadLoader(bool IsDiaplay)
 		{
 			loaderDownload.IsVisible = IsDiaplay;
 		}

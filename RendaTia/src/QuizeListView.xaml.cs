@@ -21,7 +21,7 @@ namespace RendaTia
             lesson_id = _lesson_id;
             BindEvents();
             PrepareTitle();
-            LoadCOntentView();
+            LoadContentView();
         }
 
         protected override async void OnAppearing()
@@ -165,7 +165,7 @@ namespace RendaTia
             }
         }
 
-        private void LoadCOntentView()
+        private void LoadContentView()
         {
             DisplayByIndex(0);
         }

@@ -31,7 +31,7 @@ namespace RendaTia
 			// matches, the result is null and the next line throws.
 			CurrentLessons = CommonLib.lessonsList.lessons.Where(L => L.id == lesson_id.ToString()).FirstOrDefault();
 			CurrentContent = CurrentLessons.contents.Where(C => C.id == content_id.ToString()).FirstOrDefault();
-			BIndData();
+			BindData();
 			BindEvents();
 
 			var exp1 = CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", lblTitle.Text, CurrentContent.from_text);
@@ -151,7 +151,7 @@ namespace RendaTia
 			}
 			catch (Exception exp) { }
 		}
-		void BIndData()
+		void BindData()
 		{
 			try
 			{	BindTitle();
