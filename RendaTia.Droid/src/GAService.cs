@@ -36,7 +36,7 @@ namespace RendaTia.Droid
 			// Queued hits are sent every 10 seconds.
 			GAInstance.SetLocalDispatchPeriod (10);
 			// Calling Initialize again replaces the static tracker with a new one.
-			GATracker = GAInstance.NewTracker(CommonLib.GoogleAnalitycsKey);
+			GATracker = GAInstance.NewTracker(CommonLib.GoogleAnalyticsKey);
 			GATracker.EnableExceptionReporting (true);
 			GATracker.EnableAdvertisingIdCollection (true);
 			GATracker.EnableAutoActivityTracking (true);

@@ -209,9 +209,9 @@ namespace RendaTia
         /// <summary>
         /// Shows or hides the loading overlay.
         /// </summary>
-        public void DisplayLoader(bool IsDiaplay)
+        public void DisplayLoader(bool IsDisplay)
         {
-            loader.IsVisible = IsDiaplay;
+            loader.IsVisible = IsDisplay;
         }
     }
 }

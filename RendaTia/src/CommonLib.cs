@@ -27,7 +27,7 @@ namespace RendaTia
          
         public static IGoogleAnalyticsServices GA_Tracker ;
 
-         public static string GoogleAnalitycsKey="UA-00000000-0";
+         public static string GoogleAnalyticsKey="UA-00000000-0";
          public static string CurrentLessonId;
 
         public static LessonViewCell lessonCell;

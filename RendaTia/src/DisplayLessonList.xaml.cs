@@ -99,21 +99,21 @@ namespace RendaTia
 		}
 
 
-		public void HideTableView(bool IsDiaplay)
+		public void HideTableView(bool IsDisplay)
 		{
-			imgBackground.IsVisible = IsDiaplay;
-			cParallax.IsVisible = !IsDiaplay;
+			imgBackground.IsVisible = IsDisplay;
+			cParallax.IsVisible = !IsDisplay;
 		}
 
-		public void DisplayLoader(bool IsDiaplay)
+		public void DisplayLoader(bool IsDisplay)
 		{
-			loader.IsVisible = IsDiaplay;
+			loader.IsVisible = IsDisplay;
 		}
 
 
-		public void DisplayDownloadLoader(bool IsDiaplay)
+		public void DisplayDownloadLoader(bool IsDisplay)
 		{
-			loaderDownload.IsVisible = IsDiaplay;
+			loaderDownload.IsVisible = IsDisplay;
 		}
 
 
@@ -146,7 +146,7 @@ namespace RendaTia
 						foreach (var item in _lessonsList.lessons)
 						{
 							List<Content_db> lesson_content = _ContentData.GetLessonsFromlessonId(item.id);
-							item.contents = lesson_content.GetContenList();
+							item.contents = lesson_content.GetContentList();
 						}
 						CommonLib.lessonsList = _lessonsList;
 					}

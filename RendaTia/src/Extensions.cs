@@ -422,7 +422,7 @@ namespace RendaTia
 
 
 		// Transform Content
-		public static Content_db GetContentb(this LessonsContent content)
+		public static Content_db GetContentdb(this LessonsContent content)
 		{
 			Content_db contentdb = new Content_db ();
 
@@ -444,7 +444,7 @@ namespace RendaTia
 			return contentdb;
 		}
 
-		public static List<Content_db> GetContentbList(this List<LessonsContent> contentList)
+		public static List<Content_db> GetContentdbList(this List<LessonsContent> contentList)
 		{
 			List<Content_db> contentdbList = new List<Content_db> ();
 
@@ -476,7 +476,7 @@ namespace RendaTia
 		/// <summary>
 		/// Field-for-field copy. On failure the fields that are not yet copied keep their defaults.
 		/// </summary>
-		public static LessonsContent GetConten(this Content_db contentdb)
+		public static LessonsContent GetContent(this Content_db contentdb)
 		{
 			LessonsContent content = new LessonsContent ();
 
@@ -498,7 +498,7 @@ namespace RendaTia
 			return content;
 		}
 
-		public static List<LessonsContent> GetContenList(this List<Content_db> contentdbList)
+		public static List<LessonsContent> GetContentList(this List<Content_db> contentdbList)
 		{
 			List<LessonsContent> contentList = new List<LessonsContent>();
 

@@ -23,7 +23,7 @@ namespace RendaTia
 
 			// The rounded layer is hidden on iOS only.
 			if(Device.OS == TargetPlatform.iOS)
-				stkRounnndedLayer.IsVisible = false;
+				stkRoundedLayer.IsVisible = false;
 
 			content = _content;
 			BindEvents();

@@ -41,7 +41,7 @@ namespace RendaTia
 			}
 
 			if (Device.OS == TargetPlatform.iOS) {
-				stkRounnndedLayer.IsVisible = false;
+				stkRoundedLayer.IsVisible = false;
 			}
 		}
 

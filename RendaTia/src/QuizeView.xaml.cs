@@ -42,10 +42,10 @@ namespace RendaTia
 		/// The same button does two jobs. When it shows "تحقق" it checks the focused option and
 		/// changes to "استمر"; on the next click it raises OnDone.
 		/// </summary>
-		private void btnDoen_Clicked(object sender, EventArgs e)
+		private void btnDone_Clicked(object sender, EventArgs e)
 		{
 			try {
-				if (btnDoen.Text == "تحقق")
+				if (btnDone.Text == "تحقق")
 				{
 					foreach (var item in StkBody.Children)
 					{
@@ -55,8 +55,8 @@ namespace RendaTia
 						if (option.IsFocused)
 						{
 							option.Select();
-							btnDoen.Text = strContinue;
-							btnDoen.BackgroundColor = Color.Green;
+							btnDone.Text = strContinue;
+							btnDone.BackgroundColor = Color.Green;
 							// The answer is judged by comparing from_text, not by object identity,
 							// so a different item with the same English text also counts as
 							// correct.
@@ -147,7 +147,7 @@ namespace RendaTia
 		void BindEvents()
 		{
 			try
-			{		btnDoen.Clicked += btnDoen_Clicked;
+			{		btnDone.Clicked += btnDone_Clicked;
 			}
 			catch (Exception exp) { }
 		}

@@ -81,7 +81,7 @@ namespace RendaTia.Tests
 		{
 			get
 			{
-				var hits = GoogleAnalytics.GetInstance(null).Trackers.Last(t => t.TrackingId == CommonLib.GoogleAnalitycsKey).Hits;
+				var hits = GoogleAnalytics.GetInstance(null).Trackers.Last(t => t.TrackingId == CommonLib.GoogleAnalyticsKey).Hits;
 				lock (hits)
 				{
 					return hits.ToList();

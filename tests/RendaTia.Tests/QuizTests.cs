@@ -41,7 +41,7 @@ namespace RendaTia.Tests
 
 		static Button Check(QuizeListView quiz)
 		{
-			var check = Device.Find<Button>(quiz, "btnDoen");
+			var check = Device.Find<Button>(quiz, "btnDone");
 			check.SendClicked();
 			return check;
 		}

@@ -65,10 +65,10 @@ namespace RendaTia.Tests
 			var expected = JsonConvert.SerializeObject(content);
 
 			Assert.Equal(expected, JsonConvert.SerializeObject(content.GetContentDb()));
-			Assert.Equal(expected, JsonConvert.SerializeObject(content.GetContentb()));
-			Assert.Equal(expected, JsonConvert.SerializeObject(new List<LessonsContent> { content }.GetContentbList().Single()));
-			Assert.Equal(expected, JsonConvert.SerializeObject(content.GetContentDb().GetConten()));
-			Assert.Equal(expected, JsonConvert.SerializeObject(new List<Content_db> { content }.GetContenList().Single()));
+			Assert.Equal(expected, JsonConvert.SerializeObject(content.GetContentdb()));
+			Assert.Equal(expected, JsonConvert.SerializeObject(new List<LessonsContent> { content }.GetContentdbList().Single()));
+			Assert.Equal(expected, JsonConvert.SerializeObject(content.GetContentDb().GetContent()));
+			Assert.Equal(expected, JsonConvert.SerializeObject(new List<Content_db> { content }.GetContentList().Single()));
 		}
 	}
 }
