@@ -23,7 +23,7 @@ namespace RendaTia.Droid
            _ad = new Android.Gms.Ads.InterstitialAd(activity) {AdUnitId = adUnit};
     
            var listener = new InterstitialAdListener(_ad);
-              listener.OnCloseAdd += OnCloseAdd;
+              listener.OnCloseAd += OnCloseAd;
 
 
            // Called before loading, so IsLoaded is still false and nothing is shown; the real show
@@ -40,7 +40,7 @@ namespace RendaTia.Droid
          /// Forwards the listener's close to Dismissed; raised once an ad, when it closes or when the
          /// user leaves the app through it, whichever comes first.
          /// </summary>
-         public async void OnCloseAdd()
+         public async void OnCloseAd()
          {
              try
              {
@@ -67,7 +67,7 @@ namespace RendaTia.Droid
         {
             _ad = ad;
         }
-        public event System.Action OnCloseAdd;
+        public event System.Action OnCloseAd;
 
         public override void OnAdLoaded()
         {
@@ -84,10 +84,10 @@ namespace RendaTia.Droid
 		public override void OnAdLeftApplication()
 		{
 			base.OnAdLeftApplication();
-			if (OnCloseAdd != null)
+			if (OnCloseAd != null)
 			{
-                OnCloseAdd();
-                OnCloseAdd = null;
+                OnCloseAd();
+                OnCloseAd = null;
 			}
 		}
 
@@ -96,10 +96,10 @@ namespace RendaTia.Droid
             try
             {
 
-                 if (OnCloseAdd != null)
+                 if (OnCloseAd != null)
                 {
-                    OnCloseAdd();
-                    OnCloseAdd = null;
+                    OnCloseAd();
+                    OnCloseAd = null;
                 }
             }
             catch (System.Exception ex)

@@ -33,12 +33,12 @@ namespace RendaTia
         /// Once the ad is dismissed the rank page closes; the quiz and lesson pages then close
         /// themselves as they appear again, and the lesson list clears the flag.
         /// </summary>
-        public async void OnAddDismissed()
+        public async void OnAdDismissed()
         {
             try
             {
-                DependencyService.Get<IAdmobInterstitial>().Dismissed -= OnAddDismissed;
-                CommonLib.IsAddDismissed = true;
+                DependencyService.Get<IAdmobInterstitial>().Dismissed -= OnAdDismissed;
+                CommonLib.IsAdDismissed = true;
                 await Navigation.PopAsync(true);
             }
             catch (Exception ex)
@@ -89,7 +89,7 @@ namespace RendaTia
                 IAdmobInterstitial admbInter = DependencyService.Get<IAdmobInterstitial>();
                 // A handler is attached on every tap; each one removes itself when the ad is
                 // dismissed.
-                admbInter.Dismissed += OnAddDismissed;
+                admbInter.Dismissed += OnAdDismissed;
                 admbInter.Show("ca-app-pub-0000000000000000/0000000000");
 
               

@@ -22,7 +22,7 @@ namespace RendaTia
         /// </summary>
         public static LessonsList lessonsList;
         public static bool IsSyncRunning = false;
-        public static bool IsAddDismissed = false;
+        public static bool IsAdDismissed = false;
         public static bool IsFirsttimeLoad = true; 
          
         public static IGoogleAnalyticsServices GA_Tracker ;

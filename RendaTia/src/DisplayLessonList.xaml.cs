@@ -61,9 +61,9 @@ namespace RendaTia
 			{
 				CommonLib.GA_Tracker.SetScreenOnGoogleAnalytics("Lesson List");
 
-				if (CommonLib.IsAddDismissed)
+				if (CommonLib.IsAdDismissed)
 				{
-					CommonLib.IsAddDismissed = false;
+					CommonLib.IsAdDismissed = false;
 				}
 			}
 			catch (Exception) { }

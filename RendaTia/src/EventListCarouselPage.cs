@@ -28,7 +28,7 @@ namespace RendaTia
 			try
 			{
 				CommonLib.GA_Tracker.SetScreenOnGoogleAnalytics("Lesson Content");
-				if (CommonLib.IsAddDismissed)
+				if (CommonLib.IsAdDismissed)
 				{
 					await Task.Delay(1500);
 					Navigation.PopAsync(true);
@@ -44,7 +44,7 @@ namespace RendaTia
 				cpage.Select();	
 				// isPageLoad stops the CurrentPage set during construction from opening the quiz
 				// list.
-				if (Children[0] == cpage && !CommonLib.IsAddDismissed && !isPageLoad)
+				if (Children[0] == cpage && !CommonLib.IsAdDismissed && !isPageLoad)
 				{
 					Navigation.PushAsync(new QuizeListView(lesson_id));
 					CurrentPage = Children[1];	

@@ -13,8 +13,8 @@ namespace RendaTia
 		/// <summary>
 		/// Chooses which button the polling loop drives: true for btnFrom, false for btnTo.
 		/// </summary>
-		bool isPlayingForm;
-		double FormSoundDuration;
+		bool isPlayingFrom;
+		double SoundDuration;
 		/// <summary>
 		/// Set before each poll starts and cleared by the loop when playback ends; while true, both
 		/// click handlers ignore taps.
@@ -49,14 +49,14 @@ namespace RendaTia
 		{
 			CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Lesson Content", "Content Select",content.from_text);
 
-			// Native audio autoplays on selection only when CommonLib.IsAddDismissed is false.
-			if (!CommonLib.IsAddDismissed)
+			// Native audio autoplays on selection only when CommonLib.IsAdDismissed is false.
+			if (!CommonLib.IsAdDismissed)
 			{
 				try {
-					isPlayingForm = true;
+					isPlayingFrom = true;
 					btnFrom.ImageName = "pause.png";
 					playSound.PlaySound(content.SoundFilePath());
-						FormSoundDuration = playSound.GetSoundTotalTime();
+						SoundDuration = playSound.GetSoundTotalTime();
 						IsSoundPlaying = true;
 					await System.Threading.Tasks.Task.Run(() =>
 					{
@@ -89,10 +89,10 @@ namespace RendaTia
 				else
 				{
 	            	CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Lesson Content", "Play From Sound",content.from_text);
-					isPlayingForm = true;
+					isPlayingFrom = true;
 					btnFrom.ImageName = "pause.png";
 					playSound.PlaySound(content.SoundFilePath());
-					FormSoundDuration = playSound.GetSoundTotalTime();
+					SoundDuration = playSound.GetSoundTotalTime();
 					IsSoundPlaying = true;
 					await System.Threading.Tasks.Task.Run(() =>
 					{
@@ -136,9 +136,9 @@ namespace RendaTia
 				else if (btnTo.ImageName == "play.png")
 				{
 					CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Lesson Content", "Play Recording To Sound",content.from_text);
-					isPlayingForm = false;
+					isPlayingFrom = false;
 					playSound.PlaySound(content.RecordedSoundFilePath());
-					FormSoundDuration = playSound.GetSoundTotalTime();
+					SoundDuration = playSound.GetSoundTotalTime();
 					IsSoundPlaying = true;
 					await System.Threading.Tasks.Task.Run(() =>
 						{
@@ -186,7 +186,7 @@ namespace RendaTia
 					{
 						Device.BeginInvokeOnMainThread(() =>
 						{
-							if (isPlayingForm)
+							if (isPlayingFrom)
 							{
 								btnFrom.Progress = Convert.ToInt32((currentTime * 100) / TimeDuration);
 							}
@@ -203,7 +203,7 @@ namespace RendaTia
 						IsSoundPlaying = false;
 						Device.BeginInvokeOnMainThread(() =>
 							{
-								if (isPlayingForm)
+								if (isPlayingFrom)
 								{
 									btnFrom.Progress = 0;
 									btnFrom.ImageName = "play.png";

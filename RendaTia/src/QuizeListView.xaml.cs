@@ -32,7 +32,7 @@ namespace RendaTia
                 CommonLib.GA_Tracker.SetScreenOnGoogleAnalytics("Quize Screen");
                 // After an ad has been dismissed, the quiz page closes itself when it appears
                 // again.
-                if (CommonLib.IsAddDismissed)
+                if (CommonLib.IsAdDismissed)
                 {
                     // The page waits the 1.5 seconds of delay() before it closes.
                     await System.Threading.Tasks.Task.Run(() => delay());

@@ -41,7 +41,7 @@ namespace RendaTia.Tests
 
 			Device.Until(() => Device.Shown is DisplayLessonList);
 			Assert.Equal(new[] { "HomePage", "DisplayLessonList" }, Device.Shown.Navigation.NavigationStack.Select(p => p.GetType().Name));
-			Assert.False(CommonLib.IsAddDismissed);
+			Assert.False(CommonLib.IsAdDismissed);
 		}
 
 		[Fact]
