@@ -323,7 +323,6 @@ namespace RendaTia.Droid
                                 }
                             }
 
-                            View currentview = (View)e.LocalState;
                             LinearLayout layout1 = (LinearLayout)v;
 
                             // Only destination slots are highlighted; entering the root container

@@ -34,8 +34,7 @@ namespace RendaTia.Droid
             var prefs = PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context);
             // Defaults to false when the key has never been written, so a fresh install reads as
             // "not yet loaded".
-            bool b_Check = prefs.GetBoolean("IsFirstTimeLoad", false);
-            return b_Check;
+            return prefs.GetBoolean("IsFirstTimeLoad", false);
         }
 
         public void SetAppFirstTimeLoad(bool IsAppFirsttimeLoad)
@@ -93,8 +92,7 @@ namespace RendaTia.Droid
                 string documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
                 // Builds the path without checking the file exists; an empty string comes back
                 // only if Combine throws, e.g. on a null part.
-                string filePath = Path.Combine(documents, LocalFolder, LessonType_Id, FileName);
-                return filePath;
+                return Path.Combine(documents, LocalFolder, LessonType_Id, FileName);
             }
             catch (Exception ex)
             {
@@ -171,8 +169,7 @@ namespace RendaTia.Droid
         {
             var prefs = PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context);
             // Same default-false rule as the first-load flag, under its own key.
-            bool b_Check = prefs.GetBoolean("IsAppSyncComplete", false);
-            return b_Check;
+            return prefs.GetBoolean("IsAppSyncComplete", false);
         }
 
         public void SetAppSyncComplete(bool IsAppSynccomplete)

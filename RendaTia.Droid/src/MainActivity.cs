@@ -33,8 +33,7 @@ namespace RendaTia.Droid
             base.OnCreate(bundle);
             
             GAService.GetGASInstance().Initialize(this);
-            GoogleAnalyticsServices googleanlt = new GoogleAnalyticsServices();
-            googleanlt.SetEventOnGoogleAnalytics("App event", "launch event", string.Empty);
+            new GoogleAnalyticsServices().SetEventOnGoogleAnalytics("App event", "launch event", string.Empty);
             // Forms must be initialised before LoadApplication and before Forms.Context is used
             // below.
             global::Xamarin.Forms.Forms.Init(this, bundle);
@@ -114,8 +113,7 @@ namespace RendaTia.Droid
             try
             {
                 base.OnResume();
-                GoogleAnalyticsServices googleanlt = new GoogleAnalyticsServices();
-                googleanlt.SetEventOnGoogleAnalytics("App event", "going to foreground", string.Empty);
+                new GoogleAnalyticsServices().SetEventOnGoogleAnalytics("App event", "going to foreground", string.Empty);
             }
             catch
             {
@@ -128,8 +126,7 @@ namespace RendaTia.Droid
             try
             {
                 base.OnPause();
-                GoogleAnalyticsServices googleanlt = new GoogleAnalyticsServices();
-                googleanlt.SetEventOnGoogleAnalytics("App event", "going to background", string.Empty);
+                new GoogleAnalyticsServices().SetEventOnGoogleAnalytics("App event", "going to background", string.Empty);
             }
             catch
             {

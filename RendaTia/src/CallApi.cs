@@ -31,8 +31,7 @@ namespace RendaTia
                 HttpContent content = new StringContent(text);
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
                 var response = await client.PostAsync(_url, content);
-                var result = ((object)await response.Content.ReadAsStringAsync()).ToString();
-                return result;
+                return await response.Content.ReadAsStringAsync();
             }
             catch (Exception ex)
             {
@@ -63,8 +62,7 @@ namespace RendaTia
             HttpContent content = new StringContent(text);
             content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
             var response = await client.PostAsync(_url, content);
-            var result = ((object)await response.Content.ReadAsStringAsync()).ToString();
-            return result;
+            return await response.Content.ReadAsStringAsync();
             
         }
 

@@ -211,7 +211,6 @@ namespace RendaTia
 			try
 			{
 				List<LessonBinding> lessonBindingList = new List<LessonBinding>();
-				TableRoot lessonTable = new TableRoot();
 
 				LessonBinding lessonBinding = new LessonBinding();
 

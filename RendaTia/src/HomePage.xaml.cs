@@ -35,19 +35,19 @@ namespace RendaTia
                 
                 // Each of the three level stacks maps to a level id sent to the service: first 14,
                 // second 15, third 16.
-                if ((StackLayout)sender == stackFirst)
+                if (sender == stackFirst)
                 {
                     displaylesson = new DisplayLessonList(14);
                     CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Home Screen", "Select Level", "14");
                 }
                 else
-                    if ((StackLayout)sender == stackSecond)
+                    if (sender == stackSecond)
                     {
                         displaylesson = new DisplayLessonList(15);
                         CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Home Screen", "Select Level", "15");
                     }
                     else
-                        if ((StackLayout)sender == stackThird)
+                        if (sender == stackThird)
                         {
                             displaylesson = new DisplayLessonList(16);
                             CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Home Screen", "Select Level", "16");

@@ -23,9 +23,7 @@ namespace RendaTia
                 // The static overload returns an empty string on failure, and deserializing that
                 // yields null rather than throwing.
                 var result = await CallApi.CallApiPost(CommonLib.LessonsUrl, parameters);
-                var contents = JsonConvert.DeserializeObject<LessonsList>(result);
-
-                return contents;
+                return JsonConvert.DeserializeObject<LessonsList>(result);
             }
             catch (Exception ex)
             {

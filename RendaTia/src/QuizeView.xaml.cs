@@ -34,7 +34,7 @@ namespace RendaTia
 			BindData();
 			BindEvents();
 
-			var exp1 = CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", lblTitle.Text, CurrentContent.from_text);
+			CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", lblTitle.Text, CurrentContent.from_text);
 		}
 		public event Action<int> OnDone;
 		public event Action<int,bool> OnAnswered;
@@ -64,13 +64,13 @@ namespace RendaTia
 							{
 								option.IsTrue();
 								OnAnswered?.Invoke(currentIndex,true);
-								var exp2 = CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", CurrentContent.from_text,"true");
+								CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", CurrentContent.from_text,"true");
 							}
 							else
 							{
 								option.IsFalse();
 								OnAnswered?.Invoke(currentIndex, false);
-								var exp3 = CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", CurrentContent.from_text, "false");
+								CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", CurrentContent.from_text, "false");
 							}
 							break;
 						}
@@ -93,7 +93,7 @@ namespace RendaTia
 				if (IsSoundPlaying)
 					return;
 
-				var exp = CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", "Play Sound", CurrentContent.from_text);
+				CommonLib.GA_Tracker.SetEventOnGoogleAnalytics("Quize Screen", "Play Sound", CurrentContent.from_text);
 
 				MediaButton.ImageName = "pause.png";
 				playSound.PlaySound(CurrentContent.SoundFilePath());

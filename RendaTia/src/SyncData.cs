@@ -22,7 +22,7 @@ namespace RendaTia
         {
             try
             {
-                 var result = await StartForLevel(level_id);
+                 await StartForLevel(level_id);
             }
             catch (Exception)
             {
