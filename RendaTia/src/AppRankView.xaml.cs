@@ -90,7 +90,7 @@ namespace RendaTia
                 // A handler is attached on every tap; each one removes itself when the ad is
                 // dismissed.
                 admbInter.Dismissed += OnAdDismissed;
-                admbInter.Show("ca-app-pub-0000000000000000/0000000000");
+                admbInter.Show(DependencyServicesAccess.AdMobInterstitial_AppRank);
 
               
             }

@@ -30,20 +30,20 @@ namespace RendaTia
 			
 			imgBackground.Source = content.GetImageSource();
 
-			// Only type 1 shows the source-language text. Every other value, including unknown
-			// ones, shows the translation.
+			// Only selectFromArabicList shows the source-language text. Every other value,
+			// including unknown ones, shows the translation.
 			switch(quizieType_index)
 			{
-				case 0:
+				case (int)QuizieType.selectFromEnglishList:
 					lblTitle.Text = content.to_text;
 					break;
-				case 1:
+				case (int)QuizieType.selectFromArabicList:
 					lblTitle.Text = content.from_text;
 					break;
-				case 2:
+				case (int)QuizieType.selectFromWavList:
 					lblTitle.Text = content.to_text;
 					break;
-				case 3:
+				case (int)QuizieType.staggeredPosition:
 					lblTitle.Text = content.to_text;
 					break;
 				default:

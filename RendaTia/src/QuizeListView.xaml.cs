@@ -206,23 +206,23 @@ namespace RendaTia
                 {
                     // Content is chosen at random with replacement, so the same item can come up
                     // more than once.
-                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), 0, 0).Content;
+                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), (int)QuizieType.selectFromEnglishList, 0).Content;
                 }
                 else if (Index == 1)
                 {
-                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), 0, 1).Content;
+                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), (int)QuizieType.selectFromEnglishList, 1).Content;
                 }
                 else if (Index == 2)
                 {
-                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), 1, 2).Content;
+                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), (int)QuizieType.selectFromArabicList, 2).Content;
                 }
                 else if (Index == 3)
                 {
-                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), 1, 3).Content;
+                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), (int)QuizieType.selectFromArabicList, 3).Content;
                 }
                 else if (Index == 4)
                 {
-                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), 2, 4).Content;
+                    content = GetNewQuizView(lesson_id, Convert.ToInt32(values[r.Next(0, values.Count)].id), (int)QuizieType.selectFromWavList, 4).Content;
                 }
                 else if (Index == 5)
                 {
