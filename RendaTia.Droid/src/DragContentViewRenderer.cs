@@ -209,16 +209,16 @@ namespace RendaTia.Droid
                     TextLayout.SetOnDragListener(new customDrag());
                     TextLayout.Tag = "destcontainer";
 
-                    var btnsource = new Button(Context);
-                    btnsource.SetText(l_content.to_text, TextView.BufferType.Normal);
-                    btnsource.LayoutParameters = new ViewGroup.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
-                    btnsource.Gravity = GravityFlags.Center;
-                    btnsource.SetBackgroundDrawable(shape3);
-                    btnsource.SetTextColor(Android.Graphics.Color.Gray);
+                    var btndestination = new Button(Context);
+                    btndestination.SetText(l_content.to_text, TextView.BufferType.Normal);
+                    btndestination.LayoutParameters = new ViewGroup.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent);
+                    btndestination.Gravity = GravityFlags.Center;
+                    btndestination.SetBackgroundDrawable(shape3);
+                    btndestination.SetTextColor(Android.Graphics.Color.Gray);
 
                     var destinationtag = new CustomObject("destcontext", TextLayout, l_content.id);
-                    btnsource.Tag = destinationtag;
-                    TextLayout.AddView(btnsource);
+                    btndestination.Tag = destinationtag;
+                    TextLayout.AddView(btndestination);
                     DestinationContainer.AddView(TextLayout);
                 }
             }
@@ -261,14 +261,14 @@ namespace RendaTia.Droid
                 viewdestination = null;
                 for (int child = 0; child < layout.ChildCount; child++)
                 {
-                    View legCtrl = layout.GetChildAt(child);
-                    if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                    View childView = layout.GetChildAt(child);
+                    if (((CustomObject)childView.Tag).tagString == "destcontext")
                     {
-                        viewdestination = legCtrl;
+                        viewdestination = childView;
                     }
-                    if (((CustomObject)legCtrl.Tag).tagString == "sourceContext")
+                    if (((CustomObject)childView.Tag).tagString == "sourceContext")
                     {
-                        viewsource = legCtrl;
+                        viewsource = childView;
                     }
                 }
 
@@ -315,10 +315,10 @@ namespace RendaTia.Droid
                                 LinearLayout layout = (LinearLayout)DestinationContainer.GetChildAt(container);
                                 for (int child = 0; child < layout.ChildCount; child++)
                                 {
-                                    View legCtrl = layout.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                    View childView = layout.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "destcontext")
                                     {
-                                        legCtrl.SetBackgroundDrawable(shape3);
+                                        childView.SetBackgroundDrawable(shape3);
                                     }
                                 }
                             }
@@ -331,10 +331,10 @@ namespace RendaTia.Droid
                             {
                                 for (int child = 0; child < layout1.ChildCount; child++)
                                 {
-                                    View legCtrl = layout1.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                    View childView = layout1.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "destcontext")
                                     {
-                                        legCtrl.SetBackgroundDrawable(shape4);
+                                        childView.SetBackgroundDrawable(shape4);
                                     }
                                 }
                             }
@@ -346,10 +346,10 @@ namespace RendaTia.Droid
                                 LinearLayout layout = (LinearLayout)DestinationContainer.GetChildAt(container);
                                 for (int child = 0; child < layout.ChildCount; child++)
                                 {
-                                    View legCtrl = layout.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                    View childView = layout.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "destcontext")
                                     {
-                                        legCtrl.SetBackgroundDrawable(shape3);
+                                        childView.SetBackgroundDrawable(shape3);
                                     }
                                 }
                             }
@@ -377,10 +377,10 @@ namespace RendaTia.Droid
                                 {
                                     for (int child = 0; child < layoutView.ChildCount; child++)
                                     {
-                                        View legCtrl = layoutView.GetChildAt(child);
-                                        if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                        View childView = layoutView.GetChildAt(child);
+                                        if (((CustomObject)childView.Tag).tagString == "destcontext")
                                         {
-                                            legCtrl.Visibility = ViewStates.Visible;
+                                            childView.Visibility = ViewStates.Visible;
                                         }
                                     }
                                     layoutView.SetOnDragListener(new customDrag());
@@ -390,21 +390,21 @@ namespace RendaTia.Droid
                                 // the break keeps it to that one.
                                 for (int child = 0; child < layout2.ChildCount; child++)
                                 {
-                                    View legCtrl = layout2.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "sourceContext")
+                                    View childView = layout2.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "sourceContext")
                                     {
-                                        legCtrl.Visibility = ViewStates.Visible;
+                                        childView.Visibility = ViewStates.Visible;
                                         break;
                                     }
                                 }
 
                                 for (int child = 0; child < layout2.ChildCount; child++)
                                 {
-                                    View legCtrl = layout2.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                    View childView = layout2.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "destcontext")
                                     {
-                                        legCtrl.Visibility = ViewStates.Gone;
-                                        dest = ((CustomObject)legCtrl.Tag).SourceId;
+                                        childView.Visibility = ViewStates.Gone;
+                                        dest = ((CustomObject)childView.Tag).SourceId;
                                         // A filled slot stops listening so a second source cannot
                                         // be dropped on it.
                                         layout2.SetOnDragListener(null);
@@ -421,12 +421,12 @@ namespace RendaTia.Droid
                                 var layout3 = (LinearLayout)((CustomObject)view.Tag).sourceView;
                                 for (int child = 0; child < layout3.ChildCount; child++)
                                 {
-                                    View legCtrl = layout3.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "sourceviewContext")
+                                    View childView = layout3.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "sourceviewContext")
                                     {
                                         // Shows the grey placeholder in the source's home row
                                         // while the button is away.
-                                        legCtrl.Visibility = ViewStates.Visible;
+                                        childView.Visibility = ViewStates.Visible;
                                     }
                                 }
 
@@ -444,12 +444,12 @@ namespace RendaTia.Droid
                                 {
                                     for (int child = 0; child < layoutView2.ChildCount; child++)
                                     {
-                                        View legCtrl = layoutView2.GetChildAt(child);
-                                        if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                        View childView = layoutView2.GetChildAt(child);
+                                        if (((CustomObject)childView.Tag).tagString == "destcontext")
                                         {
-                                            legCtrl.Visibility = ViewStates.Visible;
-                                            legCtrl.SetBackgroundDrawable(shape3);
-                                            dest = ((CustomObject)legCtrl.Tag).SourceId;
+                                            childView.Visibility = ViewStates.Visible;
+                                            childView.SetBackgroundDrawable(shape3);
+                                            dest = ((CustomObject)childView.Tag).SourceId;
                                         }
                                     }
                                     layoutView2.SetOnDragListener(new customDrag());
@@ -458,10 +458,10 @@ namespace RendaTia.Droid
                                 layoutView.AddView(view);
                                 for (int child = 0; child < layoutView.ChildCount; child++)
                                 {
-                                    View legCtrl = layoutView.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "sourceviewContext")
+                                    View childView = layoutView.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "sourceviewContext")
                                     {
-                                        legCtrl.Visibility = ViewStates.Gone;
+                                        childView.Visibility = ViewStates.Gone;
                                     }
                                 }
 
@@ -481,10 +481,10 @@ namespace RendaTia.Droid
                             {
                                 for (int child = 0; child < layout21.ChildCount; child++)
                                 {
-                                    View legCtrl = layout21.GetChildAt(child);
-                                    if (((CustomObject)legCtrl.Tag).tagString == "destcontext")
+                                    View childView = layout21.GetChildAt(child);
+                                    if (((CustomObject)childView.Tag).tagString == "destcontext")
                                     {
-                                        legCtrl.SetBackgroundDrawable(shape3);
+                                        childView.SetBackgroundDrawable(shape3);
                                     }
                                 }
                             }
