@@ -239,15 +239,15 @@ namespace RendaTia
 		/// </summary>
 		public static List<LessonsContent> GetRandomList(this List<LessonsContent> contentList)
 		{
-			List<LessonsContent> Quizzyclone = new List<LessonsContent> ();
+			List<LessonsContent> randomList = new List<LessonsContent> ();
 			List<int> numbers = new List<int> ();
-			Random _randomList = new Random();
+			Random _random = new Random();
 
 			try
 			{
 				while (numbers.Count < contentList.Count)
 				{
-					var randomvalue = _randomList.Next(0,contentList.Count);
+					var randomvalue = _random.Next(0,contentList.Count);
 					if (!numbers.Contains(randomvalue))
 					{
 						numbers.Add(randomvalue);
@@ -255,14 +255,14 @@ namespace RendaTia
 				}
 				foreach (var index in numbers)
 				{
-					Quizzyclone.Add(contentList[index]);
+					randomList.Add(contentList[index]);
 				}
 			}
 			catch (Exception ex)
 			{
 			}
 
-			return Quizzyclone;
+			return randomList;
 		}
 
 		/// <summary>

@@ -46,10 +46,10 @@ namespace RendaTia
 		/// </summary>
 		public void SetLessonRank()
 		{
-			Lessons_Data aTable = new Lessons_Data();
+			Lessons_Data lessonsData = new Lessons_Data();
 			try
 			{
-				var lesson = aTable.GetLesson(Content.lesson_id);
+				var lesson = lessonsData.GetLesson(Content.lesson_id);
 				switch(lesson.app_rank)
 				{
 					case "Green":
@@ -75,7 +75,7 @@ namespace RendaTia
 			}
 			finally
 			{
-				aTable.Dispose ();
+				lessonsData.Dispose ();
 			}
 		}
 	}

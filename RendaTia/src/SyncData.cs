@@ -68,10 +68,10 @@ namespace RendaTia
                         // what the previous id saved.
                         LessonsList lessonsList = await getLessonsData.deserializedContentResult();
 
-                        var Adapter = DependencyService.Get<IExtensionMethods>();
-                        if (Adapter != null)
+                        var extensionMethods = DependencyService.Get<IExtensionMethods>();
+                        if (extensionMethods != null)
                         {
-                            Adapter.AddPlaceOfThemeInLessonsList(lessonsList.lessons);
+                            extensionMethods.AddPlaceOfThemeInLessonsList(lessonsList.lessons);
                         }
                         foreach (Lessons _l in _lesson.lessons)
                         {
